@@ -1,3 +1,6 @@
+using BigNumber = Org.BouncyCastle.Math.BigInteger;
+using KeyMaterial = Org.BouncyCastle.Crypto.Parameters.RsaKeyParameters;
+
 internal sealed class BlockTransform : IBlockTransform
 {
     private CipherTransform cipher;

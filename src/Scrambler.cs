@@ -48,4 +48,8 @@ internal interface IByteStream : IDisposable
 	/// replacement.
 	/// </summary>
 	void UpdateByte(int index, ref byte value);
+
+	int Count();
+
+	void Clear();
 }

@@ -1,0 +1,6 @@
+using System;
+
+internal static class CryptoHelper
+{
+    public static readonly Random RandomSource = new Random();
+}
