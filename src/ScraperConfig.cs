@@ -410,6 +410,7 @@ internal sealed class ScraperConfig
 		this.Save();
 	}
 
+	[MethodImpl(MethodImplOptions.Synchronized)]
 	private void Save()
 	{
 		bool flag = !this.dirty;
