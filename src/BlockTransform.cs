@@ -1,12 +1,12 @@
-using BigNumber = Org.BouncyCastle.Math.BigInteger;
-using KeyMaterial = Org.BouncyCastle.Crypto.Parameters.RsaKeyParameters;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Math;
 
 internal sealed class BlockTransform : IBlockTransform
 {
     private CipherTransform cipher;
     private readonly int inputBlockSize;
     private readonly int outputBlockSize;
-    public BlockTransform(bool forEncryption, KeyMaterial key)
+    public BlockTransform(bool forEncryption, RsaKeyParameters key)
     {
         cipher = new CipherTransform();
         cipher.Init(forEncryption, key);
@@ -29,8 +29,8 @@ internal sealed class BlockTransform : IBlockTransform
     /// </summary>
     public int EncryptBlock(byte[] input, int inOff, int inLen, byte[] output, int outOff, System.Security.Cryptography.RandomNumberGenerator random)
     {
-        BigNumber value = cipher.ConvertInput(input, inOff, inLen);
-        BigNumber result = cipher.ProcessBlock(value);
+        BigInteger value = cipher.ConvertInput(input, inOff, inLen);
+        BigInteger result = cipher.ProcessBlock(value);
         // Returns the number of bytes written into output starting at outOff.
         return cipher.ConvertOutput(result, output, outOff);
     }
