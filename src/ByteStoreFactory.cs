@@ -19,10 +19,10 @@ static class ByteStoreFactory
     public static IByteStream Create()
     {
         // 优先尝试安全缓冲区
-        IByteStream systemPrng = TryCreateSecure();
-        if (systemPrng != null)
+        IByteStream store = TryCreateSecure();
+        if (store != null)
         {
-            return systemPrng;
+            return store;
         }
         
         // 回退到普通字节缓冲区
@@ -33,15 +33,15 @@ static class ByteStoreFactory
     {
         try
         {
-            SecureStringBuffer systemPrng = new SecureStringBuffer();
-            if (SelfTest(systemPrng))
+            SecureStringBuffer buffer = new SecureStringBuffer();
+            if (SelfTest(buffer))
             {
-                return systemPrng;
+                return buffer;
             }
             else
             {
                 // A rejected buffer is disposed here, since only null goes back to the caller.
-                systemPrng.Dispose();
+                buffer.Dispose();
                 return null;
             }
         }
@@ -58,7 +58,7 @@ static class ByteStoreFactory
                ex is System.Threading.ThreadInterruptedException;
     }
 
-    private static bool SelfTest(IByteStream prng)
+    private static bool SelfTest(IByteStream store)
     {
         // Zero, a high-bit byte and 0xFF are written so that a store mangling bytes above 0x7F
         // fails the test.
@@ -66,25 +66,25 @@ static class ByteStoreFactory
         for (int i = 0; i < testBytes.Length; i++)
         {
             byte b = testBytes[i];
-            prng.UpdateByte(i, ref b);
+            store.UpdateByte(i, ref b);
         }
         // Three writes at indices 0 to 2 must leave exactly three bytes.
-        if (prng.Count() != testBytes.Length)
+        if (store.Count() != testBytes.Length)
         {
             return false;
         }
         for (int i = 0; i < testBytes.Length; i++)
         {
             byte b;
-            prng.TryReadByte(i, out b);
+            store.TryReadByte(i, out b);
             if (b != testBytes[i])
             {
                 return false;
             }
         }
         // Clear must empty the store, or the secure buffer is rejected.
-        prng.Clear();
-        if (prng.Count() != 0)
+        store.Clear();
+        if (store.Count() != 0)
         {
             return false;
         }
