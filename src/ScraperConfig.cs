@@ -202,8 +202,7 @@ internal sealed class ScraperConfig
 			WebProxy result = null;
 			lock (this.Proxies)
 			{
-				bool flag2 = this.Proxies != null && this.Proxies.Count > 0;
-				if (flag2)
+				if (this.Proxies != null && this.Proxies.Count > 0)
 				{
 					int index = CryptoHelper.RandomSource.Next(this.Proxies.Count);
 					result = this.Proxies[index];
@@ -375,7 +374,7 @@ internal sealed class ScraperConfig
 		this.saveTimer = new System.Timers.Timer(60000.0);
 		this.saveTimer.AutoReset = true;
 		this.saveTimer.Enabled = true;
-		this.saveTimer.Elapsed += new System.Timers.ElapsedEventHandler(this.OnSaveTimerElapsed);
+		this.saveTimer.Elapsed += this.OnSaveTimerElapsed;
 	}
 
 	public void Stop()
@@ -386,8 +385,7 @@ internal sealed class ScraperConfig
 
 	private void Load()
 	{
-		bool flag = File.Exists(this.configPath);
-		if (flag)
+		if (File.Exists(this.configPath))
 		{
 			try
 			{
@@ -413,8 +411,7 @@ internal sealed class ScraperConfig
 	[MethodImpl(MethodImplOptions.Synchronized)]
 	private void Save()
 	{
-		bool flag = !this.dirty;
-		if (!flag)
+		if (this.dirty)
 		{
 			this.dirty = false;
 			try
@@ -431,8 +428,7 @@ internal sealed class ScraperConfig
 
 	private void RaiseError(Exception error, string message)
 	{
-		bool flag = this.ErrorRaised != null;
-		if (flag)
+		if (this.ErrorRaised != null)
 		{
 			this.ErrorRaised(this, new ScraperConfig.SettingsErrorEventArgs
 			{
